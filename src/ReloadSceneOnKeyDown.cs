@@ -1,0 +1,14 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.SceneManagement;
+
+public class ReloadSceneOnKeyDown: MonoBehaviour {
+    public KeyCode reloadKey = KeyCode.R;
+ 
+    void Update () {
+        if (Input.GetKeyDown(reloadKey)) {
+            // Reloads by build index, so the scene must be in the build settings.
+            SceneManager.LoadScene (SceneManager.GetActiveScene().buildIndex);
+        }
+    }
+}
