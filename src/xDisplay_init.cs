@@ -11,7 +11,7 @@ public class xDisplay_init : MonoBehaviour {
 
 	void Start()
 	{
-		Screen.SetResolution( 1280, 720, isWindow, 60 );
+		Screen.SetResolution( 1280, 720, !isWindow, 60 );
 	}
 
 	void Update() 
@@ -21,7 +21,7 @@ public class xDisplay_init : MonoBehaviour {
 	  if( _key_f4 == true && key_f4_cache == false )	// ボタンを押したら
 	  {
 	    isWindow = isWindow ? false : true;
-	    Screen.SetResolution( 1280, 720, isWindow, 60 );	// ウィンドウモードとフルスクリーンを切り替える
+	    Screen.SetResolution( 1280, 720, !isWindow, 60 );	// ウィンドウモードとフルスクリーンを切り替える
 	  }
 	  key_f4_cache = _key_f4;
 	}

@@ -229,6 +229,10 @@ public class xTitle : MonoBehaviour
     }
     public void push_LoadGameBtn()
     {
+        if (turn != 0) return;
+
+        xGameMain.isLoad_start = true;
+        turn = 3;
     }
     public void push_KeyConfigBtn()
     {
