@@ -231,6 +231,7 @@ public class SceneTests : xTestBase
         Assert.True(music.volume < 0.6f && music.isPlaying);
         xHost.run(25);
         Assert.False(music.isPlaying);
+        Assert.Equal(1f, music.volume);
         Assert.Equal("Ending", scene());
         xHost.run(20);
         Assert.Equal("Title", scene());
@@ -243,7 +244,7 @@ public class SceneTests : xTestBase
         xHost.run(25);
         bool full = Screen.fullScreen;
         Input.held.Add(KeyCode.F4);
-        xHost.run(3);
+        xHost.run(2);
         Input.held.Remove(KeyCode.F4);
         xHost.run(1);
         Assert.Equal(!full, Screen.fullScreen);
@@ -252,8 +253,8 @@ public class SceneTests : xTestBase
         Assert.Equal(full, Screen.fullScreen);
 
         Assert.Equal(60, Application.targetFrameRate);
-        // 20 degrees a second, 31 frames
-        Assert.Equal(20f * 31 / 60, GameObject.Find("Main Camera").transform.localRotation.eulerAngles.y, 2);
+        // 20 degrees a second, 30 frames
+        Assert.Equal(20f * 30 / 60, GameObject.Find("Main Camera").transform.localRotation.eulerAngles.y, 2);
 
         xHost.step("DownArrow");
         xHost.step("R");
