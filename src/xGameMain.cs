@@ -74,6 +74,13 @@ internal struct sDrop_item
   public sItem item;
 }
 
+/// <summary>
+/// The item that a drop carries.
+/// </summary>
+internal struct sItem
+{
+}
+
 internal struct sEnemy
 {
   public float wx, wy;
@@ -103,11 +110,4 @@ internal struct sPos
   /// </summary>
   public static sPos Empty
   { get { return new sPos(-1, -1); } }
-}
-
-/// <summary>
-/// The item that a drop carries.
-/// </summary>
-internal struct sItem
-{
 }

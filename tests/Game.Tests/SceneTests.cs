@@ -222,7 +222,9 @@ public class SceneTests : xTestBase
         AudioSource music = GameObject.Find("Ending").GetComponent<AudioSource>();
         Assert.True(music.isPlaying);
 
-        // held, then released: only the release goes on
+        // waits for a press, then for its release
+        xHost.run(100);
+        Assert.Equal(0f, image("mask3").a);
         Input.held.Add(KeyCode.Z);
         xHost.run(100);
         Assert.Equal(0f, image("mask3").a);
