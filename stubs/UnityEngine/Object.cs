@@ -34,7 +34,7 @@ namespace UnityEngine
         // every object of the current scene, children included
         internal static List<GameObject> scene = new List<GameObject>();
 
-        List<Component> components = new List<Component>();
+        internal List<Component> components = new List<Component>();
         bool active = true;
         public Transform transform { get; }
 
@@ -66,8 +66,6 @@ namespace UnityEngine
                 if (c is T t) return t;
             return null;
         }
-
-        internal IEnumerable<Component> all_components() { return components; }
 
         /// <summary>
         /// Finds an active object by name, or by the end of its path ("telop/escape").
@@ -195,7 +193,7 @@ namespace UnityEngine
         {
             List<MonoBehaviour> all = new List<MonoBehaviour>();
             foreach (GameObject g in GameObject.scene.ToArray())
-                foreach (Component c in g.all_components())
+                foreach (Component c in g.components)
                     if (c is MonoBehaviour m && m.live) all.Add(m);
             foreach (MonoBehaviour m in all)
                 if (!m.awoken && m.live) { m.awoken = true; m.call("Awake"); }

@@ -1,7 +1,5 @@
 // Stand-in for the Unity engine: scene loading. The host gives the build's scene names and a
 // builder that creates a scene's objects.
-using System.Collections.Generic;
-
 namespace UnityEngine.SceneManagement
 {
     public struct Scene
