@@ -8,7 +8,7 @@ class xSP
 	// -------------------------------------------------------------
 	// ローカルのメンバー
 	// -------------------------------------------------------------
-	string script;
+	string script = string.Empty;
 	int ani_index;
 	int width;
 	int height;
@@ -326,6 +326,7 @@ class xSP
 	// テクスチャのロード(文字で指定)
 	public static void load_texture(string _filename)
 	{
+		tex = Resources.Load<Texture2D>(_filename);
 	}
 
 	// テクスチャのロード

@@ -78,10 +78,14 @@ public class PlaneTests : xTestBase
 
     static Sprite sprite() { return GameObject.Find("Sprite").GetComponent<SpriteRenderer>().sprite; }
 
+    // a 64x32 sheet, by name: a PNG's header under Resources/ beside the build
     static void sprite_sheet()
     {
         canvas();
-        xSP.load_texture(new Texture2D(64, 32));
+        Directory.CreateDirectory(System.AppContext.BaseDirectory + "Resources");
+        File.WriteAllBytes(System.AppContext.BaseDirectory + "Resources/sheet.png",
+            new byte[] { 137, 80, 78, 71, 13, 10, 26, 10, 0, 0, 0, 13, 73, 72, 68, 82, 0, 0, 0, 64, 0, 0, 0, 32 });
+        xSP.load_texture("sheet");
         xSP.load_sprite(xSP.div_tile(0, 16, 16), 0, 100, 50);
     }
 
@@ -93,6 +97,9 @@ public class PlaneTests : xTestBase
         Assert.Equal(new Vector3(100 - 568, 320 - 50, -10), GameObject.Find("Sprite").transform.localPosition);
         xSP.attach(0, xSP.div_tile(5, 16, 16));
         Assert.Equal(new Rect(16, 0, 16, 16), sprite().rect);
+        Assert.Equal(5, tile(sprite()));
+        // no script yet: nothing to animate
+        xSP.animation(0);
         Assert.Equal(5, tile(sprite()));
     }
 
