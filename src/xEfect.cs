@@ -62,20 +62,22 @@ class xCsv_access
 			// Rewinds and reads the file again to fill the table, now that the line count is
 			// known.
 			reader.BaseStream.Seek(0, System.IO.SeekOrigin.Begin);
+			// a fresh reader skips a byte order mark again, as the first pass did
+			reader = new System.IO.StreamReader(reader.BaseStream, reader.CurrentEncoding);
 			int worka = 0;
 			while (reader.EndOfStream == false)
 			{
 				csv[worka++] = reader.ReadLine().Split(',');
 			}
 		}
+		reader.Close();
 		return false;
 	}
 
 	string access_(int _row, int _col)
 	{
 		if (csv == null) return string.Empty;
-		// The bound uses the first line's width, so shorter lines can still throw.
-		if (_row >= csv[0].Length || _col >= csv.Length) return string.Empty;
+		if (_col >= csv.Length || _row >= csv[_col].Length) return string.Empty;
 		return csv[_col][_row];
 	}
 

@@ -97,14 +97,18 @@ internal class xFMF_file_import
     {
       return true;
     }
-    // The stream is closed on both the failure and success paths after it was opened.
-    if (read_file(out _map))
+    // The stream is closed on every path after it was opened, a short file's throw included.
+    try
+    {
+      if (read_file(out _map))
+      {
+        return true;
+      }
+    }
+    finally
     {
       close_file();
-      return true;
     }
-
-    close_file();
     return false;
   }
 

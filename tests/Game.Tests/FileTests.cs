@@ -49,6 +49,15 @@ public class FileTests : xTestBase
         Assert.Equal((2, 1), (p.X, p.Y));
         p = xCsv_access.search("zz");
         Assert.Equal((0, 0), (p.X, p.Y));
+        // the reader lets the file go; a byte order mark is no part of the first cell, and a
+        // shorter line in the middle reads as empty cells
+        File.Open(dir + "c.csv", FileMode.Open, FileAccess.ReadWrite, FileShare.None).Dispose();
+        File.WriteAllText(dir + "c.csv", "a,b,c\n\n1,,3\n", new System.Text.UTF8Encoding(true));
+        Assert.False(xCsv_access.read(dir + "c.csv"));
+        Assert.Equal("a", xCsv_access.pick_string(0, 0));
+        Assert.Equal("", xCsv_access.pick_string(1, 1));
+        p = xCsv_access.search("3");
+        Assert.Equal((2, 2), (p.X, p.Y));
         Assert.True(xCsv_access.read(dir + "missing.csv"));
     }
 
