@@ -117,12 +117,12 @@ public class xSaveGame : MonoBehaviour
             {
                 //初期化
                 case 0:
-                    sel_on = Input.GetKeyDown(xKeyConfig.keyWorks[5]);
-                    cancel_on = Input.GetKeyDown(xKeyConfig.keyWorks[6]);
-                    up_on = Input.GetKeyDown(xKeyConfig.keyWorks[2]);
-                    down_on = Input.GetKeyDown(xKeyConfig.keyWorks[3]);
-                    joy_sel = Input.GetKeyDown(xKeyConfig.padWorks[5]);
-                    joy_cancel = Input.GetKeyDown(xKeyConfig.padWorks[6]);
+                    sel_on = Input.GetKeyDown(xKeyConfig.keyWorks[(int)xKeyConfig.KeyNo.B1]);
+                    cancel_on = Input.GetKeyDown(xKeyConfig.keyWorks[(int)xKeyConfig.KeyNo.B2]);
+                    up_on = Input.GetKeyDown(xKeyConfig.keyWorks[(int)xKeyConfig.KeyNo.UP]);
+                    down_on = Input.GetKeyDown(xKeyConfig.keyWorks[(int)xKeyConfig.KeyNo.DOWN]);
+                    joy_sel = Input.GetKeyDown(xKeyConfig.padWorks[(int)xKeyConfig.KeyNo.B1]);
+                    joy_cancel = Input.GetKeyDown(xKeyConfig.padWorks[(int)xKeyConfig.KeyNo.B2]);
                     joy_down_up = Input.GetAxis("Vertical");
                     turn = 0;
                     break;

@@ -31,11 +31,11 @@ public class xSelect : MonoBehaviour
     {
         bool up_on = false, down_on = false;
 
-        bool submit_on = Input.GetKeyDown(xKeyConfig.keyWorks[5]);
-        up_on = Input.GetKeyDown(xKeyConfig.keyWorks[2]);
-        down_on = Input.GetKeyDown(xKeyConfig.keyWorks[3]);
+        bool submit_on = Input.GetKeyDown(xKeyConfig.keyWorks[(int)xKeyConfig.KeyNo.B1]);
+        up_on = Input.GetKeyDown(xKeyConfig.keyWorks[(int)xKeyConfig.KeyNo.UP]);
+        down_on = Input.GetKeyDown(xKeyConfig.keyWorks[(int)xKeyConfig.KeyNo.DOWN]);
 
-        bool sel_on = Input.GetKeyDown(xKeyConfig.padWorks[5]);
+        bool sel_on = Input.GetKeyDown(xKeyConfig.padWorks[(int)xKeyConfig.KeyNo.B1]);
 
         bool joy_up = false, joy_down = false;
         float joy_down_up = Input.GetAxis("Vertical");

@@ -71,11 +71,11 @@ public class xTitle : MonoBehaviour
             {
                 //初期化
                 case 0:
-                    submit_on = Input.GetKeyDown(xKeyConfig.keyWorks[5]);
-                    up_on = Input.GetKeyDown(xKeyConfig.keyWorks[2]);
-                    down_on = Input.GetKeyDown(xKeyConfig.keyWorks[3]);
+                    submit_on = Input.GetKeyDown(xKeyConfig.keyWorks[(int)xKeyConfig.KeyNo.B1]);
+                    up_on = Input.GetKeyDown(xKeyConfig.keyWorks[(int)xKeyConfig.KeyNo.UP]);
+                    down_on = Input.GetKeyDown(xKeyConfig.keyWorks[(int)xKeyConfig.KeyNo.DOWN]);
 
-                    sel_on = Input.GetKeyDown(xKeyConfig.padWorks[5]);
+                    sel_on = Input.GetKeyDown(xKeyConfig.padWorks[(int)xKeyConfig.KeyNo.B1]);
 
                     joy_down_up = Input.GetAxis("Vertical");
                     // Undoes the post-increment, so the idle case runs again next frame.

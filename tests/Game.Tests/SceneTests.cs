@@ -54,8 +54,8 @@ public class SceneTests : xTestBase
         write(dir + xKeyConfig.filename, 276, 275, 273, 274, 120, 99, 122, 0, 0, 0, 0, 330, 332, 331);
         xHost.start("Title");
         xHost.run(25);
-        Assert.Equal(KeyCode.C, xKeyConfig.keyWorks[5]);
-        Assert.Equal(KeyCode.JoystickButton1, xKeyConfig.padWorks[6]);
+        Assert.Equal(KeyCode.C, xKeyConfig.keyWorks[(int)xKeyConfig.KeyNo.B1]);
+        Assert.Equal(KeyCode.JoystickButton1, xKeyConfig.padWorks[(int)xKeyConfig.KeyNo.B2]);
         xHost.step("C");
         xHost.run(70);
         Assert.Equal("Select", scene());
