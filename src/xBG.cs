@@ -8,10 +8,10 @@ class xBG
 	// -------------------------------------------------------------
 	// ローカルのメンバー
 	// -------------------------------------------------------------
-	uint[,] data;
 	/// <summary>
 	/// Map data is indexed [x, y] and keeps the last chip number written to each cell.
 	/// </summary>
+	uint[,] data;
 	int width;               // 画面構造体のデータサイズを記憶する
 	int height;              // 画面構造体のデータサイズを記憶する
 	int adjustx;
@@ -128,15 +128,15 @@ class xBG
 
 	void boxFill(int _posx1, int _posy1, int _posx2, int _posy2, uint _data)
 	{
-		int x, y, x1, x2, y1, y2;
-		x = _posx1 < _posx2 ? _posx1 : _posx2;
-		y = _posx1 < _posx2 ? _posx2 : _posx1;
-		x1 = _posy1 < _posy2 ? _posy1 : _posy2;
-		x2 = _posy1 < _posy2 ? _posy2 : _posy1;
+		int x1, x2, y1, y2;
+		x1 = _posx1 < _posx2 ? _posx1 : _posx2;
+		x2 = _posx1 < _posx2 ? _posx2 : _posx1;
+		y1 = _posy1 < _posy2 ? _posy1 : _posy2;
+		y2 = _posy1 < _posy2 ? _posy2 : _posy1;
 
-		for (int a = x; a < y; a++)
+		for (int a = x1; a < x2; a++)
 		{
-			for (int b = x1; b < x2; b++)
+			for (int b = y1; b < y2; b++)
 			{
 				setChip(a, b, _data);
 			}
