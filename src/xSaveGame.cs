@@ -42,21 +42,21 @@ public class xSaveGame : MonoBehaviour
         fileAccess = new bool[xGlobal.filename.Length];
 
         int i = 0;
-        foreach (string t1 in xGlobal.filename)
+        foreach (string file in xGlobal.filename)
         {
-            if(System.IO.File.Exists(xGlobal.path + t1) == true)
+            if(System.IO.File.Exists(xGlobal.path + file) == true)
             {
                 //PLAY TIME
-                uint t6 = (load_time(xGlobal.path + t1) / 60);
-                uint t7 = (t6 / 60) % 60;
-                uint t8 = (t6 / 60) / 60;
+                uint sec = (load_time(xGlobal.path + file) / 60);
+                uint min = (sec / 60) % 60;
+                uint hour = (sec / 60) / 60;
                 // If a file cannot be opened, the loaders return 0, so the row falls back to the
                 // stage 0 label and the default white colour.
-                string s1 = xGameMain.thisClass.csv_data[12, (int)load_nowStage(xGlobal.path + t1)];
+                string stage = xGameMain.thisClass.csv_data[12, (int)load_nowStage(xGlobal.path + file)];
                 Color col = Color.white;
                 // Colour follows the hp max that xSelect stores: 10 (easy) is blue, 7 (normal) is
                 // white and 4 (hard) is red.
-                switch(load_hpmax(xGlobal.path + t1))
+                switch(load_hpmax(xGlobal.path + file))
                 {
                     case 7:
                         col = new Color(1f, 1f, 1f, 1);
@@ -74,7 +74,7 @@ public class xSaveGame : MonoBehaviour
                         col = Color.white;
                         break;
                 }
-                stack[i] = set_Content(s1, t8.ToString("00") + ":" + t7.ToString("00") + ":" + (t6 % 60).ToString("00"),col);
+                stack[i] = set_Content(stage, hour.ToString("00") + ":" + min.ToString("00") + ":" + (sec % 60).ToString("00"),col);
             }
             else
             {
@@ -181,7 +181,7 @@ public class xSaveGame : MonoBehaviour
     {
         GameObject Cont;
         //プレハブからインスタンスを生成
-        Cont = Instantiate(pre_sample) as GameObject;
+        Cont = Instantiate(pre_sample);
         //アタッチ先のゲームオブジェクトを指定
         Cont.transform.SetParent(Content.transform, false);
 
@@ -196,12 +196,8 @@ public class xSaveGame : MonoBehaviour
         TextMeshProUGUI t2 = child2.GetComponent<TextMeshProUGUI>();
         t2.text = _time;
 
-        GameObject child3 = Cont.transform.Find("Panel/place").gameObject;
-        TextMeshProUGUI t3 = child3.GetComponent<TextMeshProUGUI>();
-        t3.color = _col;
-        GameObject child4 = Cont.transform.Find("Panel/time").gameObject;
-        TextMeshProUGUI t4 = child4.GetComponent<TextMeshProUGUI>();
-        t4.color = _col;
+        t1.color = _col;
+        t2.color = _col;
 
 
         //生成したオブジェクトにNoの値を登録
