@@ -1,5 +1,5 @@
 /// <summary>
-/// FMEチップマップデータ管理クラス
+/// FMFチップマップデータ管理クラス
 /// </summary>
 internal class xChipMap
 {
