@@ -10,14 +10,14 @@ public class xLoadGame : MonoBehaviour
     {
         // An empty slot changes nothing, so the game keeps holding.
         if (xBinaryWriter.open(xGlobal.path + xGlobal.filename[_child])) return;
-        uint[] t1 = new uint[11];
-        for (int i = 0; i < t1.Length; i++) t1[i] = xBinaryWriter.read();
+        uint[] data = new uint[11];
+        for (int i = 0; i < data.Length; i++) data[i] = xBinaryWriter.read();
         xBinaryWriter.close();
 
         // The layout xGameMain writes: stage in entry 1, hp max in 6, play time in 10.
-        xGameMain.thisClass.nowStage = t1[1];
-        xGameMain.thisClass.hpMax = t1[6];
-        xGlobal.play_time = t1[10];
+        xGameMain.thisClass.nowStage = data[1];
+        xGameMain.thisClass.hpMax = data[6];
+        xGlobal.play_time = data[10];
         xGameMain.isLoad_start = false;
         xGameMain.hold = false;
     }
